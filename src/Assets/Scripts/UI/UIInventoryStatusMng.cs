@@ -155,8 +155,8 @@ public class UIInventoryStatusMng : MonoBehaviour {
 		mStatus_val_5.text = Constant.ConvertOptionValue(12, mPlayerStatus[12]);
 		mStatus_val_6.text = Constant.ConvertOptionValue(13, mPlayerStatus[13]);
 		mStatus_val_7.text = Constant.ConvertOptionValue(14, mPlayerStatus[14]);
-		mStatus_val_9.text = Constant.ConvertOptionValue(16, mPlayerStatus[17]);
-		mStatus_val_10.text = Constant.ConvertOptionValue(17, mPlayerStatus[16]);
+		mStatus_val_9.text = Constant.ConvertOptionValue(16, mPlayerStatus[16]);
+		mStatus_val_10.text = Constant.ConvertOptionValue(17, mPlayerStatus[17]);
 		mStatus_val_11.text = Constant.ConvertOptionValue(3, mPlayerStatus[3]);
 		mStatus_val_12.text = Constant.ConvertOptionValue(4, mPlayerStatus[4]);
 		mStatus_val_13.text = Constant.ConvertOptionValue(18, mPlayerStatus[18]);
