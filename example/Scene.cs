@@ -52,7 +52,7 @@ public static class Scene
 		rank.mItemDetailInfo.gameObject.SetActive(false);
 		for (int i = 0; i < UserdataContainer.instance.RankUserEquipInfo.Count; i++)
 		{
-			UIItemCardMng card = Add<UIItemCardMng>(rank, "mRankCards" + i);
+			UIItemCardMng card = Card(rank, "mRankCards" + i, null);
 			card.mUiRankPopupMng = rank;
 			card.SetItemCardInfo(UserdataContainer.instance.RankUserEquipInfo[i], Constant.EquipState.RankPopup);
 		}
@@ -157,13 +157,14 @@ public static class Scene
 	{
 		UIItemCardMng card = Add<UIItemCardMng>(parent, name);
 		card.mUiInventoryMng = inventory;
+		card.mItemSelect.SetActive(false);
 		return card;
 	}
 
 	static UIItemDetailInfoMng Detail(Component parent, string name)
 	{
 		UIItemDetailInfoMng detail = Add<UIItemDetailInfoMng>(parent, name);
-		detail.mItemCard = Add<UIItemCardMng>(detail, "mItemCard");
+		detail.mItemCard = Card(detail, "mItemCard", null);
 		return detail;
 	}
 

@@ -178,7 +178,7 @@ public class UIInventoryMng : MonoBehaviour, IObserver
 	// 재료 슬롯을 비우고 가방 카드 개수를 되돌린다
 	public void RemoveMaterialSelectItem(int setInvenId)
 	{
-		mMaterialSlotCards.Last(card => card.GetItemCardInfo() != null && card.GetInvenId() == setInvenId).SetItemCardInfo(null, Constant.EquipState.ShopMaterialSlot);
+		mMaterialSlotCards.First(card => card.GetItemCardInfo() != null && card.GetInvenId() == setInvenId).SetItemCardInfo(null, Constant.EquipState.ShopMaterialSlot);
 		mInvenCards[mInvenList.FindIndex(item => item.inven_id == setInvenId)].AddItemCount();
 	}
 
