@@ -97,4 +97,14 @@ public class ShopSkillTests : SceneTest
 		Assert.True(Active(Skill + "mActiveMainSlot/Empty"));
 		Assert.All(UserdataContainer.instance.SkillInfo, skill => Assert.Equal(0, skill.skill_level));
 	}
+
+	[Fact]
+	public void AFailedRequestIsLoggedAndChangesNothing()
+	{
+		NetworkMng.instance.mServerUrl = "http://127.0.0.1:1/";
+		Tap(Skill + "mActiveSkill2", "OnClick");
+		Tap("ShopSkill", "OnSkillLeveIpProc");
+		Assert.Equal("3", Text(Skill + "mActiveSkill2/mSkillLevel"));
+		Assert.Equal(3, UserdataContainer.instance.SkillInfo[1].skill_level);
+	}
 }
