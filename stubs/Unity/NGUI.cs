@@ -58,7 +58,7 @@ public class EventDelegate
 	public EventDelegate(MonoBehaviour target, string methodName)
 	{
 		mTarget = target;
-		mMethod = target.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+		mMethod = target.GetType().GetMethod(methodName, MonoBehaviour.Methods);
 		parameters = new Parameter[mMethod.GetParameters().Length];
 	}
 
