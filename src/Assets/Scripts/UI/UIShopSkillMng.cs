@@ -166,11 +166,11 @@ public class UIShopSkillMng : MonoBehaviour, IObserver
 
     private List<SkillSlotInfo> mSkillList = new List<SkillSlotInfo>();
 
-    private List<GameObject> mPassiveProgreesList1 = new List<GameObject>();
+    private List<GameObject> mPassiveProgressList1 = new List<GameObject>();
 
-    private List<GameObject> mPassiveProgreesList2 = new List<GameObject>();
+    private List<GameObject> mPassiveProgressList2 = new List<GameObject>();
 
-    private List<GameObject> mPassiveProgreesList3 = new List<GameObject>();
+    private List<GameObject> mPassiveProgressList3 = new List<GameObject>();
 
     private int mActiveMainSkillArrayId = -1;
 
@@ -265,21 +265,21 @@ public class UIShopSkillMng : MonoBehaviour, IObserver
         mSlotList.Add(mPassiveSkill31);
         mSlotList.Add(mPassiveSkill32);
         mSlotList.Add(mPassiveSkill33);
-        mPassiveProgreesList1.Add(mPassiveSkill1Progress1);
-        mPassiveProgreesList1.Add(mPassiveSkill1Progress2);
-        mPassiveProgreesList1.Add(mPassiveSkill1Progress3);
-        mPassiveProgreesList1.Add(mPassiveSkill1Progress4);
-        mPassiveProgreesList1.Add(mPassiveSkill1Progress5);
-        mPassiveProgreesList2.Add(mPassiveSkill2Progress1);
-        mPassiveProgreesList2.Add(mPassiveSkill2Progress2);
-        mPassiveProgreesList2.Add(mPassiveSkill2Progress3);
-        mPassiveProgreesList2.Add(mPassiveSkill2Progress4);
-        mPassiveProgreesList2.Add(mPassiveSkill2Progress5);
-        mPassiveProgreesList3.Add(mPassiveSkill3Progress1);
-        mPassiveProgreesList3.Add(mPassiveSkill3Progress2);
-        mPassiveProgreesList3.Add(mPassiveSkill3Progress3);
-        mPassiveProgreesList3.Add(mPassiveSkill3Progress4);
-        mPassiveProgreesList3.Add(mPassiveSkill3Progress5);
+        mPassiveProgressList1.Add(mPassiveSkill1Progress1);
+        mPassiveProgressList1.Add(mPassiveSkill1Progress2);
+        mPassiveProgressList1.Add(mPassiveSkill1Progress3);
+        mPassiveProgressList1.Add(mPassiveSkill1Progress4);
+        mPassiveProgressList1.Add(mPassiveSkill1Progress5);
+        mPassiveProgressList2.Add(mPassiveSkill2Progress1);
+        mPassiveProgressList2.Add(mPassiveSkill2Progress2);
+        mPassiveProgressList2.Add(mPassiveSkill2Progress3);
+        mPassiveProgressList2.Add(mPassiveSkill2Progress4);
+        mPassiveProgressList2.Add(mPassiveSkill2Progress5);
+        mPassiveProgressList3.Add(mPassiveSkill3Progress1);
+        mPassiveProgressList3.Add(mPassiveSkill3Progress2);
+        mPassiveProgressList3.Add(mPassiveSkill3Progress3);
+        mPassiveProgressList3.Add(mPassiveSkill3Progress4);
+        mPassiveProgressList3.Add(mPassiveSkill3Progress5);
         for (int i = 0; i < mSlotList.Count; i++)
         {
             mSlotList[i].GetComponent<UIButton>().onClick.Clear();
@@ -308,29 +308,29 @@ public class UIShopSkillMng : MonoBehaviour, IObserver
         for (int i = 0; i < UserdataContainer.instance.SkillInfo.Count; i++)
         {
             SkillSlotInfo skillSlotInfo = new SkillSlotInfo();
-            UserSkillnfo userSkillnfo = UserdataContainer.instance.SkillInfo[i];
-            mSlotList[i].GetComponent<UIShopSkillSlotMng>().SetSlotInfo(userSkillnfo);
-            skillSlotInfo.SetObject(mSlotList[i], userSkillnfo);
-            if (userSkillnfo.skill_category == 1)
+            UserSkillnfo skillInfo = UserdataContainer.instance.SkillInfo[i];
+            mSlotList[i].GetComponent<UIShopSkillSlotMng>().SetSlotInfo(skillInfo);
+            skillSlotInfo.SetObject(mSlotList[i], skillInfo);
+            if (skillInfo.skill_category == 1)
             {
-                mActiveSkillPoint += userSkillnfo.skill_level;
+                mActiveSkillPoint += skillInfo.skill_level;
             }
             else
             {
-                if (userSkillnfo.skill_sub_group == 1)
+                if (skillInfo.skill_sub_group == 1)
                 {
-                    mPassiveSkillPoint += userSkillnfo.skill_level;
+                    mPassiveSkillPoint += skillInfo.skill_level;
                 }
-                switch (userSkillnfo.skill_group)
+                switch (skillInfo.skill_group)
                 {
                 case 8:
-                    mPassiveSkill1ProgressCount += ((userSkillnfo.skill_sub_group != 1) ? (userSkillnfo.skill_level * 5 * -1) : userSkillnfo.skill_level);
+                    mPassiveSkill1ProgressCount += ((skillInfo.skill_sub_group != 1) ? (skillInfo.skill_level * 5 * -1) : skillInfo.skill_level);
                     break;
                 case 9:
-                    mPassiveSkill2ProgressCount += ((userSkillnfo.skill_sub_group != 1) ? (userSkillnfo.skill_level * 5 * -1) : userSkillnfo.skill_level);
+                    mPassiveSkill2ProgressCount += ((skillInfo.skill_sub_group != 1) ? (skillInfo.skill_level * 5 * -1) : skillInfo.skill_level);
                     break;
                 case 10:
-                    mPassiveSkill3ProgressCount += ((userSkillnfo.skill_sub_group != 1) ? (userSkillnfo.skill_level * 5 * -1) : userSkillnfo.skill_level);
+                    mPassiveSkill3ProgressCount += ((skillInfo.skill_sub_group != 1) ? (skillInfo.skill_level * 5 * -1) : skillInfo.skill_level);
                     break;
                 }
             }
@@ -355,15 +355,15 @@ public class UIShopSkillMng : MonoBehaviour, IObserver
         else
         {
             mSkillPoint = UserdataContainer.instance.PlayerInfo.level - mPassiveSkillPoint;
-            for (int j = 0; j < mPassiveProgreesList1.Count; j++)
+            for (int j = 0; j < mPassiveProgressList1.Count; j++)
             {
                 if (mPassiveSkill1ProgressCount >= j + 1)
                 {
-                    mPassiveProgreesList1[j].SetActive(true);
+                    mPassiveProgressList1[j].SetActive(true);
                 }
                 else
                 {
-                    mPassiveProgreesList1[j].SetActive(false);
+                    mPassiveProgressList1[j].SetActive(false);
                 }
             }
             if (mPassiveSkill1ProgressCount >= 5)
@@ -378,15 +378,15 @@ public class UIShopSkillMng : MonoBehaviour, IObserver
                 mPassiveSkill1Line2.alpha = 0.3f;
                 mPassiveSkill1Line3.alpha = 0.3f;
             }
-            for (int k = 0; k < mPassiveProgreesList2.Count; k++)
+            for (int k = 0; k < mPassiveProgressList2.Count; k++)
             {
                 if (mPassiveSkill2ProgressCount >= k + 1)
                 {
-                    mPassiveProgreesList2[k].SetActive(true);
+                    mPassiveProgressList2[k].SetActive(true);
                 }
                 else
                 {
-                    mPassiveProgreesList2[k].SetActive(false);
+                    mPassiveProgressList2[k].SetActive(false);
                 }
             }
             if (mPassiveSkill2ProgressCount >= 5)
@@ -401,15 +401,15 @@ public class UIShopSkillMng : MonoBehaviour, IObserver
                 mPassiveSkill2Line2.alpha = 0.3f;
                 mPassiveSkill2Line3.alpha = 0.3f;
             }
-            for (int l = 0; l < mPassiveProgreesList3.Count; l++)
+            for (int l = 0; l < mPassiveProgressList3.Count; l++)
             {
                 if (mPassiveSkill3ProgressCount >= l + 1)
                 {
-                    mPassiveProgreesList3[l].SetActive(true);
+                    mPassiveProgressList3[l].SetActive(true);
                 }
                 else
                 {
-                    mPassiveProgreesList3[l].SetActive(false);
+                    mPassiveProgressList3[l].SetActive(false);
                 }
             }
             if (mPassiveSkill3ProgressCount >= 5)
@@ -473,18 +473,18 @@ public class UIShopSkillMng : MonoBehaviour, IObserver
                 mActiveMainSkillArrayId = setArrayId;
                 mActiveMainSlot.transform.GetChild(1).gameObject.SetActive(true);
                 mActiveMainSlot.transform.GetChild(2).gameObject.SetActive(false);
-                UISprite component = mActiveMainSlot.transform.GetChild(1).gameObject.GetComponent<UISprite>();
-                component.atlas = mSkillIconAtals;
-                component.spriteName = "active_0" + mSkillList[setArrayId].GetSkillInfo().skill_no;
+                UISprite mainSkillIcon = mActiveMainSlot.transform.GetChild(1).gameObject.GetComponent<UISprite>();
+                mainSkillIcon.atlas = mSkillIconAtals;
+                mainSkillIcon.spriteName = "active_0" + mSkillList[setArrayId].GetSkillInfo().skill_no;
             }
             else if (mSkillList[setArrayId].GetSkillInfo().equip_slot == 2)
             {
                 mActiveSubSkillArrayId = setArrayId;
                 mActiveSubSlot.transform.GetChild(1).gameObject.SetActive(true);
                 mActiveSubSlot.transform.GetChild(2).gameObject.SetActive(false);
-                UISprite component2 = mActiveSubSlot.transform.GetChild(1).gameObject.GetComponent<UISprite>();
-                component2.atlas = mSkillIconAtals;
-                component2.spriteName = "active_0" + mSkillList[setArrayId].GetSkillInfo().skill_no;
+                UISprite subSkillIcon = mActiveSubSlot.transform.GetChild(1).gameObject.GetComponent<UISprite>();
+                subSkillIcon.atlas = mSkillIconAtals;
+                subSkillIcon.spriteName = "active_0" + mSkillList[setArrayId].GetSkillInfo().skill_no;
             }
         }
         else
@@ -552,33 +552,33 @@ public class UIShopSkillMng : MonoBehaviour, IObserver
         if (mSelectSkillArrayId >= 0)
         {
             UserSkillnfo skillInfo = mSkillList[mSelectSkillArrayId].GetSkillInfo();
-            float num = 0f;
-            float num2 = 0f;
-            float num3 = 0f;
-            float num4 = 0f;
+            float beforeValue1 = 0f;
+            float beforeValue2 = 0f;
+            float afterValue1 = 0f;
+            float afterValue2 = 0f;
             mExplainArrow.SetActive(true);
             if (mSelectSkillArrayId < 8)
             {
-                num = Constant.ActiveSkillMetas[mSelectSkillArrayId].MpBase + Constant.ActiveSkillMetas[mSelectSkillArrayId].MpByLv * (skillInfo.skill_level - 1);
-                num3 = Constant.ActiveSkillMetas[mSelectSkillArrayId].MpBase + Constant.ActiveSkillMetas[mSelectSkillArrayId].MpByLv * skillInfo.skill_level;
-                num2 = Constant.ActiveSkillMetas[mSelectSkillArrayId].ValBase * 100f + Constant.ActiveSkillMetas[mSelectSkillArrayId].ValByLv * (float)(skillInfo.skill_level - 1) * 100f;
-                num4 = Constant.ActiveSkillMetas[mSelectSkillArrayId].ValBase * 100f + Constant.ActiveSkillMetas[mSelectSkillArrayId].ValByLv * (float)skillInfo.skill_level * 100f;
+                beforeValue1 = Constant.ActiveSkillMetas[mSelectSkillArrayId].MpBase + Constant.ActiveSkillMetas[mSelectSkillArrayId].MpByLv * (skillInfo.skill_level - 1);
+                afterValue1 = Constant.ActiveSkillMetas[mSelectSkillArrayId].MpBase + Constant.ActiveSkillMetas[mSelectSkillArrayId].MpByLv * skillInfo.skill_level;
+                beforeValue2 = Constant.ActiveSkillMetas[mSelectSkillArrayId].ValBase * 100f + Constant.ActiveSkillMetas[mSelectSkillArrayId].ValByLv * (skillInfo.skill_level - 1) * 100f;
+                afterValue2 = Constant.ActiveSkillMetas[mSelectSkillArrayId].ValBase * 100f + Constant.ActiveSkillMetas[mSelectSkillArrayId].ValByLv * skillInfo.skill_level * 100f;
             }
             else
             {
-                num = (float)(Constant.SKILL_DEFAULT_VALUE1[mSelectSkillArrayId] + Constant.SKILL_GROWTH_VALUE1[mSelectSkillArrayId] * skillInfo.skill_level);
-                num2 = (float)(Constant.SKILL_DEFAULT_VALUE2[mSelectSkillArrayId] + Constant.SKILL_GROWTH_VALUE2[mSelectSkillArrayId] * skillInfo.skill_level);
-                num3 = (float)(Constant.SKILL_DEFAULT_VALUE1[mSelectSkillArrayId] + Constant.SKILL_GROWTH_VALUE1[mSelectSkillArrayId] * (skillInfo.skill_level + 1));
-                num4 = (float)(Constant.SKILL_DEFAULT_VALUE2[mSelectSkillArrayId] + Constant.SKILL_GROWTH_VALUE2[mSelectSkillArrayId] * (skillInfo.skill_level + 1));
+                beforeValue1 = Constant.SKILL_DEFAULT_VALUE1[mSelectSkillArrayId] + Constant.SKILL_GROWTH_VALUE1[mSelectSkillArrayId] * skillInfo.skill_level;
+                beforeValue2 = Constant.SKILL_DEFAULT_VALUE2[mSelectSkillArrayId] + Constant.SKILL_GROWTH_VALUE2[mSelectSkillArrayId] * skillInfo.skill_level;
+                afterValue1 = Constant.SKILL_DEFAULT_VALUE1[mSelectSkillArrayId] + Constant.SKILL_GROWTH_VALUE1[mSelectSkillArrayId] * (skillInfo.skill_level + 1);
+                afterValue2 = Constant.SKILL_DEFAULT_VALUE2[mSelectSkillArrayId] + Constant.SKILL_GROWTH_VALUE2[mSelectSkillArrayId] * (skillInfo.skill_level + 1);
             }
-            mBeforeExplain.text = Constant.LoadLanguageText("UI_Skill_" + (mSelectSkillArrayId + 1).ToString()).ToString().Replace("{v1}", num.ToString()).Replace("{v2}", num2.ToString());
+            mBeforeExplain.text = Constant.LoadLanguageText("UI_Skill_" + (mSelectSkillArrayId + 1).ToString()).Replace("{v1}", beforeValue1.ToString()).Replace("{v2}", beforeValue2.ToString());
             if (skillInfo.skill_level >= skillInfo.skill_max_level)
             {
                 mAfterExplain.text = Constant.LoadLanguageText("UI_Shop_Skill_11");
             }
             else
             {
-                mAfterExplain.text = Constant.LoadLanguageText("UI_Skill_" + (mSelectSkillArrayId + 1).ToString()).ToString().Replace("{v1}", num3.ToString()).Replace("{v2}", num4.ToString());
+                mAfterExplain.text = Constant.LoadLanguageText("UI_Skill_" + (mSelectSkillArrayId + 1).ToString()).Replace("{v1}", afterValue1.ToString()).Replace("{v2}", afterValue2.ToString());
             }
         }
         else
@@ -607,33 +607,33 @@ public class UIShopSkillMng : MonoBehaviour, IObserver
 
     private void OnSkillEquip(int equipSlot)
     {
-        WWWForm wWWForm = new WWWForm();
+        WWWForm sendForm = new WWWForm();
         mEquipSlot = 0;
         mRemoveSkillArrayId = -1;
         if (mSelectSkillArrayId >= 0 && mSkillList[mSelectSkillArrayId].GetSkillInfo().skill_level > 0)
         {
-            wWWForm.AddField("equip_skill_no", mSkillList[mSelectSkillArrayId].GetSkillInfo().skill_no);
+            sendForm.AddField("equip_skill_no", mSkillList[mSelectSkillArrayId].GetSkillInfo().skill_no);
             if (equipSlot == 1 && mActiveMainSkillArrayId >= 0)
             {
-                wWWForm.AddField("remove_skill_no", mSkillList[mActiveMainSkillArrayId].GetSkillInfo().skill_no);
+                sendForm.AddField("remove_skill_no", mSkillList[mActiveMainSkillArrayId].GetSkillInfo().skill_no);
                 mRemoveSkillArrayId = mActiveMainSkillArrayId;
             }
             else if (equipSlot == 2 && mActiveSubSkillArrayId >= 0)
             {
-                wWWForm.AddField("remove_skill_no", mSkillList[mActiveSubSkillArrayId].GetSkillInfo().skill_no);
+                sendForm.AddField("remove_skill_no", mSkillList[mActiveSubSkillArrayId].GetSkillInfo().skill_no);
                 mRemoveSkillArrayId = mActiveSubSkillArrayId;
             }
             else
             {
-                wWWForm.AddField("remove_skill_no", 0);
+                sendForm.AddField("remove_skill_no", 0);
             }
-            wWWForm.AddField("equip_slot", equipSlot);
+            sendForm.AddField("equip_slot", equipSlot);
             mEquipSlot = equipSlot;
             if (mSelectSkillArrayId != mRemoveSkillArrayId)
             {
                 DataMng.instance.AddObserver(this);
                 mUiShopMng.mUiMng.OnLoading(Constant.LodingMode.ServerConnect, true);
-                NetworkMng.instance.OnServerRequest(Constant.ServerRequestType.UserSkillEquip, wWWForm);
+                NetworkMng.instance.OnServerRequest(Constant.ServerRequestType.UserSkillEquip, sendForm);
             }
         }
     }
@@ -689,13 +689,13 @@ public class UIShopSkillMng : MonoBehaviour, IObserver
             mUiShopMng.mUiMng.OnPopUpOpen(46, Constant.DataEvent.None, Constant.MoneyType.None, 0, 0, 0f);
             return;
         }
-        WWWForm wWWForm = new WWWForm();
-        wWWForm.AddField("manage_type", 1);
-        wWWForm.AddField("skill_no", skillInfo.skill_no);
+        WWWForm sendForm = new WWWForm();
+        sendForm.AddField("manage_type", 1);
+        sendForm.AddField("skill_no", skillInfo.skill_no);
         DataMng.instance.AddObserver(this);
         mIsSkillReset = false;
         mUiShopMng.mUiMng.OnLoading(Constant.LodingMode.ServerConnect, true);
-        NetworkMng.instance.OnServerRequest(Constant.ServerRequestType.UserSkillManage, wWWForm);
+        NetworkMng.instance.OnServerRequest(Constant.ServerRequestType.UserSkillManage, sendForm);
     }
 
     public void OnSkillResetProc()
@@ -712,12 +712,12 @@ public class UIShopSkillMng : MonoBehaviour, IObserver
 
     public void ResetSkill()
     {
-        WWWForm wWWForm = new WWWForm();
-        wWWForm.AddField("manage_type", 2);
-        wWWForm.AddField("skill_no", 0);
+        WWWForm sendForm = new WWWForm();
+        sendForm.AddField("manage_type", 2);
+        sendForm.AddField("skill_no", 0);
         DataMng.instance.AddObserver(this);
         mIsSkillReset = true;
         mUiShopMng.mUiMng.OnLoading(Constant.LodingMode.ServerConnect, true);
-        NetworkMng.instance.OnServerRequest(Constant.ServerRequestType.UserSkillManage, wWWForm);
+        NetworkMng.instance.OnServerRequest(Constant.ServerRequestType.UserSkillManage, sendForm);
     }
 }
