@@ -128,7 +128,7 @@ public class UIInventoryMng : MonoBehaviour, IObserver
 		}
 		else
 		{
-			mUiItemCompareMng.SetWindowAceive(false);
+			mUiItemCompareMng.SetWindowActive(false);
 			mUiItemCompareMng.gameObject.SetActive(false);
 		}
 	}

@@ -34,13 +34,13 @@ public class UIItemCompareMng : MonoBehaviour {
 	{
 		bool componuntEquip = false;
 		// 제작서 악세서리 장착/해제 여부 확인 플래그
-		Constant.InventoryMode mInventoryMode = mUiInventoryMng.GetInventoryMode();
+		Constant.InventoryMode inventoryMode = mUiInventoryMng.GetInventoryMode();
 
 		mBeforeItemInfo = setBeforeInfo;
 		mAfterItemInfo = setAfterInfo;
 
 		// 장판 시스템에서는 착용 할 수 있는 아이템이 없으면??
-		if(mAfterItemInfo != null || mInventoryMode == Constant.InventoryMode.ItemEquipMode || mInventoryMode == Constant.InventoryMode.ComponuntEquipMode)
+		if(mAfterItemInfo != null || inventoryMode == Constant.InventoryMode.ItemEquipMode || inventoryMode == Constant.InventoryMode.ComponuntEquipMode)
 		{
 			mAfterItemDetailInfo.SetItemDetailInfo(mAfterItemInfo, mBeforeItemInfo, Constant.EquipState.Temp);
 			mCompareArrow.SetActive(true);
@@ -49,7 +49,7 @@ public class UIItemCompareMng : MonoBehaviour {
 		else
 		{
 			// 착용 할 수 없음을 표시해주는 윈도우] 보여주고 화살표, 착용 가능하면??
-			if(mInventoryMode != Constant.InventoryMode.ItemEquipMode)
+			if(inventoryMode != Constant.InventoryMode.ItemEquipMode)
 			{
 				mCompareArrow.SetActive(false);
 				mAfterItemDetailInfo.gameObject.SetActive(false);	
@@ -57,16 +57,16 @@ public class UIItemCompareMng : MonoBehaviour {
 			mAfterItemDetailInfo.SetItemDetailInfo(null, null, Constant.EquipState.Temp);
 		}
 		
-		if(mBeforeItemInfo != null || mInventoryMode == Constant.InventoryMode.ItemEquipMode || mInventoryMode == Constant.InventoryMode.ComponuntEquipMode )
+		if(mBeforeItemInfo != null || inventoryMode == Constant.InventoryMode.ItemEquipMode || inventoryMode == Constant.InventoryMode.ComponuntEquipMode )
 		{
 			mBeforeItemDetailInfo.gameObject.SetActive(true);
 
-			if((int)mInventoryMode == 0 && MetadataContainer.instance.EquipMetas[mBeforeItemInfo.id].category < 10 && mBeforeItemInfo.identify == 0)
+			if(inventoryMode == Constant.InventoryMode.Normal && MetadataContainer.instance.EquipMetas[mBeforeItemInfo.id].category < 10 && mBeforeItemInfo.identify == 0)
 			{
 				componuntEquip = true;
 			}
 			
-			if(mInventoryMode == Constant.InventoryMode.ComponuntEquipMode)
+			if(inventoryMode == Constant.InventoryMode.ComponuntEquipMode)
 			{
 				mBeforeItemDetailInfo.SetItemDetailInfo(mBeforeItemInfo, mAfterItemInfo, Constant.EquipState.EquipHole);
 			}
@@ -75,7 +75,7 @@ public class UIItemCompareMng : MonoBehaviour {
 				mBeforeItemDetailInfo.SetItemDetailInfo(mBeforeItemInfo, mAfterItemInfo, (Constant.EquipState)((componuntEquip == true)? 200 : 1), componuntEquip);
 			}
 		}
-		else if(mInventoryMode == Constant.InventoryMode.ShopMode)
+		else if(inventoryMode == Constant.InventoryMode.ShopMode)
 		{
 			mBeforeItemDetailInfo.gameObject.SetActive(false);
 			mCompareWindowActive = false;
@@ -91,7 +91,7 @@ public class UIItemCompareMng : MonoBehaviour {
 			mBeforeItemDetailInfo.gameObject.transform.DOLocalMove(new Vector3(-375, 325, 0), 0.2f, true);
 			mAfterItemDetailInfo.gameObject.transform.DOLocalMove(new Vector3(0, 325, 0), 0.2f, true);
 			
-			SetWindowAceive(true);
+			SetWindowActive(true);
 		}
 		// 아이템 정보에 장착, 해제만 가능한 아이템이라면??
 		else if(mBeforeItemDetailInfo.gameObject.activeSelf == true && mAfterItemDetailInfo.gameObject.activeSelf == false && mCompareWindowActive == false)
@@ -100,11 +100,11 @@ public class UIItemCompareMng : MonoBehaviour {
 			mBeforeItemDetailInfo.gameObject.transform.localPosition = new Vector3(-800, 325, 0);
 			mBeforeItemDetailInfo.gameObject.transform.DOLocalMove(new Vector3(-180, 325, 0), 0.2f, true);
 			
-			SetWindowAceive(true);
+			SetWindowActive(true);
 		}
 	}
 	
-	public void SetWindowAceive(bool setBool)
+	public void SetWindowActive(bool setBool)
 	{
 		mCompareWindowActive = setBool;
 	}
@@ -150,7 +150,7 @@ public class UIItemCompareMng : MonoBehaviour {
 			break;
 		}
 		
-		SetWindowAceive(false);
+		SetWindowActive(false);
 		mUiInventoryMng.OnQuickEquipChange(equipInfo, equipType);
 	}
 	
@@ -159,7 +159,7 @@ public class UIItemCompareMng : MonoBehaviour {
 		// 제작 서를 장착하려고 했는데 조각이 비어 있놈??
 		if(mBeforeItemInfo.component_id1 == 0)
 		{
-			SetWindowAceive(false);
+			SetWindowActive(false);
 			mUiInventoryMng.OnComponuntEquipProc(mBeforeItemInfo);
 		}
 		else
@@ -226,7 +226,7 @@ public class UIItemCompareMng : MonoBehaviour {
 			break;
 		}
 		
-		SetWindowAceive(false);
+		SetWindowActive(false);
 		
 		SoundMng.instance.PlayEfx(Constant.SoundType.UIButton);
 		mUiInventoryMng.OnEquipItemChange(equipInfo, equipType);
