@@ -114,7 +114,7 @@ public class UIItemCardMng : MonoBehaviour {
 			// 착용중 표시
 			if(mItemCardInfo.state < 100)
 			{
-				if((int)mSlotType < 10 || mSlotType == Constant.EquipState.Inven)
+				if(mSlotType < Constant.EquipState.EquipHole || mSlotType == Constant.EquipState.Inven)
 				{
 					mItemEquipImg.SetActive(true);
 				}
@@ -291,7 +291,7 @@ public class UIItemCardMng : MonoBehaviour {
 			mBattlePoint = 0;
 
 			// 장비 아이템 창인지 아닌지 판단
-			if((int)mSlotType < 100)
+			if(mSlotType < Constant.EquipState.Inven)
 			{
 				switch(mSlotType)
 				{
@@ -364,14 +364,14 @@ public class UIItemCardMng : MonoBehaviour {
 	
 	public void OnItemCardSelect()
 	{
-		if((int)mSlotType < 10)
+		if(mSlotType < Constant.EquipState.EquipHole)
 		{
 			mUiInventoryMng.OnEquipItemChange(mItemCardInfo, mSlotType);
 		}
 		// 인벤토리 아이템이 있다면??
 		else if(mItemCardInfo != null)
 		{
-			if((int)mSlotType <= 100)
+			if(mSlotType <= Constant.EquipState.Inven)
 			{
 				// 상점 인벤토리에서 재료 확인
 				if(mUiInventoryMng.GetInventoryMode() == Constant.InventoryMode.ShopMode &&
